@@ -43,8 +43,8 @@ namespace {0}.PropertyAccessorsStubs
 ";
 
         /// <summary>
-        /// generateForValueTypes is not read here; value types are always handled by picking the
-        /// struct template.
+        /// Value-type owners get their lines, from the struct template, only when
+        /// generateForValueTypes is true.
         /// </summary>
         public static void Generate(IEnumerable<Type>                 serializableTypes,
                                     Func<PropertyInfo, bool>   shouldGenerateAccessor,
@@ -61,6 +61,7 @@ namespace {0}.PropertyAccessorsStubs
             var visitedPairs = new HashSet<(Type, Type)>();
             foreach (var type in serializableTypes)
             {
+                if (type.IsValueType && !generateForValueTypes) continue;
                 // Value types use a separate helper entry point, chosen per owning type.
                 var template = type.IsValueType ? StructPropertyMethodBodyTepmlate : ClassPropertyMethodBodyTepmlate;
                 foreach (var property in type.GetProperties(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))

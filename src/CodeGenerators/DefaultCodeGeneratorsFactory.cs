@@ -89,9 +89,8 @@ namespace Sellerix.ByteParser.IL2CppStubGenerator.CodeGenerators
                 return new UniversalDatatypeGenerator(typeof(BaseSimpleArray2DDataType<>), arrayElementType, IndentSize, IndentChar) {TypeSuffix = "Array2D"};
             }
 
-            // Reached for any kind not listed above; the message has no space before the type
-            // name.
-            throw new ArgumentException("Can't generate datatype for" + TypeNameHelper.GetCSharpTypeIdentifier(targetType), nameof(targetType));
+            // Reached for any kind not listed above.
+            throw new ArgumentException("Can't generate datatype for " + TypeNameHelper.GetCSharpTypeIdentifier(targetType), nameof(targetType));
         }
     }
 }

@@ -96,7 +96,7 @@ namespace Sellerix.ByteParser.IL2CppStubGenerator.Helpers
         {
             var fullName = targetType.FullName.Replace('+', '.');
 
-            if (!targetType.IsGenericType && targetType.IsConstructedGenericType)
+            if (!targetType.IsGenericType || targetType.IsConstructedGenericType)
                 throw new ArgumentException("Should be open generic type", nameof(targetType));
 
             return
@@ -115,7 +115,7 @@ namespace Sellerix.ByteParser.IL2CppStubGenerator.Helpers
         /// </summary>
         public static string GetEscapedTypeIdentifier(Type targetType) =>
             GetCSharpTypeIdentifier(targetType)
-                .Replace("<","").Replace(">","").Replace("[","_array").Replace("]","").Replace(" ","").Replace(",","").Replace(".","_");
+                .Replace("<","").Replace(">","").Replace("[","_array").Replace("?","_nullable").Replace("]","").Replace(" ","").Replace(",","").Replace(".","_");
 
 
         /// <summary>
