@@ -24,8 +24,8 @@ namespace Sellerix.ByteParser.IL2CppStubGenerator
             var fileContent = new StringBuilder();
             fileContent.Append("using UnityEngine.Scripting;\n");
 
-            // Each group is filtered separately, so a type that matches two filters is emitted
-            // twice and the output file then fails to compile with duplicate class names.
+            // Each group is filtered separately, so the filters must not overlap: a type that
+            // matched two would be emitted twice, with duplicate class names.
             GenerateDatatypesInNamespace(baseNamespace + ".ByteParser.EnumDataTypes",
                                          typesNeedDataTypes.Where(type => type.IsEnum),
                                          fileContent,
@@ -40,11 +40,11 @@ namespace Sellerix.ByteParser.IL2CppStubGenerator
                                          generatorsFactory);
 
             // The tuple test works on the full type name prefix, so both reference tuples and
-            // value tuples of any arity land here.
+            // value tuples of any arity land here; arrays of them stay in the array group.
             GenerateDatatypesInNamespace(baseNamespace + ".ByteParser.GenericDataTypes",
                                          typesNeedDataTypes.Where(type => typeof(IBaseDTO).IsAssignableFrom(type) ||
-                                                                          type.FullName.StartsWith("System.Tuple") ||
-                                                                          type.FullName.StartsWith("System.ValueTuple") ||
+                                                                          (!type.IsArray && (type.FullName.StartsWith("System.Tuple") ||
+                                                                                             type.FullName.StartsWith("System.ValueTuple"))) ||
                                                                           typeof(IVector2).IsAssignableFrom(type) ||
                                                                           typeof(IRange).IsAssignableFrom(type) ||
                                                                           (type.IsGenericType && (type.GetGenericTypeDefinition() == typeof(Dictionary<,>) ||

@@ -150,6 +150,10 @@ namespace Sellerix.ByteParser.IL2CppStubGenerator
                 {
                     return assembly.GetTypes();
                 }
+                catch (ReflectionTypeLoadException e)
+                {
+                    return e.Types.Where(type => type != null);
+                }
                 catch
                 {
                     return Array.Empty<Type>();
@@ -213,9 +217,6 @@ namespace Sellerix.ByteParser.IL2CppStubGenerator
                     var propertyType = propertyInfo.PropertyType;
                     if (propertyInfo.CustomAttributes.Any(IsOneOfSerializationAttributes) && !IsOneOfBaseSerializationTypes(propertyType))
                     {
-                        // Marked visited without its properties being walked, so a later generic
-                        // argument of the same type is not expanded.
-                        visitedTypes.Add(propertyType);
                         if (!ShouldSkipType(propertyType) &&
                             !_typesWithDatatypes.Contains(propertyType))
                         {

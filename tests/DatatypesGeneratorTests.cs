@@ -18,7 +18,7 @@ namespace Sellerix.ByteParser.IL2CppStubGenerator.Tests
         [Fact]
         public void WritesTheGroupsInOrder()
         {
-            var file = Generate(typeof(List<int>), typeof(long[]), typeof(int?), typeof(FacadeModel.Shade));
+            var file = Generate(typeof(List<int>), typeof(long[]), typeof(int?), typeof(FacadeModel.Shade), typeof(ValueTuple<int, long>[]));
 
             Assert.StartsWith("using UnityEngine.Scripting;\n", file);
             var enums = file.IndexOf("namespace Game.ByteParser.EnumDataTypes\n{\n    [Preserve]\n    public class FacadeModel_ShadeDataType ");
@@ -26,6 +26,8 @@ namespace Sellerix.ByteParser.IL2CppStubGenerator.Tests
             var arrays = file.IndexOf("namespace Game.ByteParser.ArrayDataTypes\n{\n    [Preserve]\n    public class longArrayDataType ");
             var generics = file.IndexOf("namespace Game.ByteParser.GenericDataTypes\n{\n    [Preserve]\n    public class System_Collections_Generic_ListintDataType ");
             Assert.True(0 < enums && enums < nullables && nullables < arrays && arrays < generics, file);
+            var tupleArray = file.IndexOf("public class System_ValueTupleintlongArrayDataType ");
+            Assert.True(arrays < tupleArray && tupleArray < generics && tupleArray == file.LastIndexOf("public class System_ValueTupleintlong"), file);
         }
 
         [Fact]

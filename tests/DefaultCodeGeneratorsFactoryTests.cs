@@ -33,6 +33,7 @@ namespace Sellerix.ByteParser.IL2CppStubGenerator.Tests
         [InlineData(typeof(int?), "intNullableDataType : " + DataTypes + "Nullable.SimpleNullableDataType<int>")]
         [InlineData(typeof(long[]), "longArrayDataType : " + DataTypes + "Array.GenericArrayDataType<long>")]
         [InlineData(typeof(long[,]), "longArray2DDataType : " + DataTypes + "Array2D.BaseSimpleArray2DDataType<long>")]
+        [InlineData(typeof(ValueTuple<int, long>[]), "System_ValueTupleintlongArrayDataType : " + DataTypes + "Array.GenericArrayDataType<System.ValueTuple<int, long>>")]
         public void RoutesEachKindToItsBaseClass(Type type, string classAndBase)
         {
             var code = new DefaultCodeGeneratorsFactory(4, ' ').GetDatatypeGenerator(type).Generate();

@@ -64,7 +64,7 @@ namespace Sellerix.ByteParser.IL2CppStubGenerator.CodeGenerators
             // ReSharper disable once InconsistentNaming
             const string vtStart = "System.ValueTuple";
             const string tStart  = "System.Tuple";
-            if (targetType.FullName.StartsWith(vtStart) || targetType.FullName.StartsWith(tStart))
+            if (!targetType.IsArray && (targetType.FullName.StartsWith(vtStart) || targetType.FullName.StartsWith(tStart)))
             {
                 return new TupleDatatypeGenerator(targetType, IndentSize, IndentChar);
             }
