@@ -35,10 +35,10 @@ namespace {0}.PropertyAccessorsStubs
     }
 }
 ";
-        private const string ClassPropertyMethodBodyTepmlate =
+        private const string ClassPropertyMethodBodyTemplate =
 @"            Sellerix.ByteParser.IL2CppStubGenerator.Helper.PropertyInfoHelperIL2CppStubs.Il2CppCodeGenInject<{0}, {1}>();
 ";
-        private const string StructPropertyMethodBodyTepmlate =
+        private const string StructPropertyMethodBodyTemplate =
 @"            Sellerix.ByteParser.IL2CppStubGenerator.Helper.PropertyInfoHelperIL2CppStubs.Il2CppCodeGenInjectStruct<{0}, {1}>();
 ";
 
@@ -63,7 +63,7 @@ namespace {0}.PropertyAccessorsStubs
             {
                 if (type.IsValueType && !generateForValueTypes) continue;
                 // Value types use a separate helper entry point, chosen per owning type.
-                var template = type.IsValueType ? StructPropertyMethodBodyTepmlate : ClassPropertyMethodBodyTepmlate;
+                var template = type.IsValueType ? StructPropertyMethodBodyTemplate : ClassPropertyMethodBodyTemplate;
                 foreach (var property in type.GetProperties(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
                 {
                     // Already-seen pairs are checked before the predicate, so the predicate runs

@@ -42,13 +42,13 @@ namespace Sellerix.ByteParser.IL2CppStubGenerator.Helpers
         {
             if (!IsArrayType(targetType,
                              out var arrayBottomType,
-                             out var arrayBrakeys))
+                             out var arrayBrackets))
             {
                 return string.Empty;
             }
 
             // For int[,][] the bottom type is int and the suffix is "[,][]", giving "int[,][]".
-            return GetCSharpTypeIdentifier(arrayBottomType) + arrayBrakeys;
+            return GetCSharpTypeIdentifier(arrayBottomType) + arrayBrackets;
         }
 
         public static string GetCSharpTypeIdentifier(Type targetType)
@@ -122,18 +122,18 @@ namespace Sellerix.ByteParser.IL2CppStubGenerator.Helpers
         /// Recurses through jagged arrays, outermost rank first, matching how C# writes the
         /// brackets.
         /// </summary>
-        internal static bool IsArrayType(Type arrayType,  out Type arrayBottomType, out string arrayBrakeys)
+        internal static bool IsArrayType(Type arrayType,  out Type arrayBottomType, out string arrayBrackets)
         {
-            arrayBrakeys = string.Empty;
+            arrayBrackets = string.Empty;
             arrayBottomType = null;
             if (!arrayType.IsArray) return false;
 
-            string freshArrayBrakeys = null;
+            string elementArrayBrackets = null;
 
 
             if (arrayType.GetElementType().IsArray)
             {
-                IsArrayType(arrayType.GetElementType(), out arrayBottomType, out freshArrayBrakeys);
+                IsArrayType(arrayType.GetElementType(), out arrayBottomType, out elementArrayBrackets);
             }
             else
             {
@@ -142,7 +142,7 @@ namespace Sellerix.ByteParser.IL2CppStubGenerator.Helpers
 
 
             // Rank 2 gives one comma, "[,]"; rank 1 gives "[]".
-            arrayBrakeys = $"[{new string(',', arrayType.GetArrayRank()-1)}]{freshArrayBrakeys}";
+            arrayBrackets = $"[{new string(',', arrayType.GetArrayRank()-1)}]{elementArrayBrackets}";
 
             return true;
         }
