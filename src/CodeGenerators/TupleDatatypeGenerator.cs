@@ -12,7 +12,7 @@ namespace Sellerix.ByteParser.IL2CppStubGenerator.CodeGenerators
     internal class TupleDatatypeGenerator : ICodeGenerator
     {
         private Type TargetType { get; }
-        public string IndentString { get;  }
+        public string IndentString { get; }
         public string TypeSuffix { get; set; }
 
         public TupleDatatypeGenerator(Type targetType, int indentSize, char indentChar)
@@ -32,13 +32,10 @@ namespace Sellerix.ByteParser.IL2CppStubGenerator.CodeGenerators
 
             var tupleImplementationTypeName = $"Sellerix.ByteParser.DataTypes.Generic.{tupleImplPrefix}";
             var escapedTypeName = TypeNameHelper.GetEscapedTypeIdentifier(TargetType);
-            var csharpTypeName = TypeNameHelper.GetCSharpTypeIdentifier(TargetType);
             var baseClassTypeName = $"{tupleImplementationTypeName}<{tupleArgs}>";
 
-            var codeGeneratorOutput = IndentString +"[Preserve]\n" +
-                                      IndentString + $"public class {escapedTypeName}{TypeSuffix}DataType : {baseClassTypeName} {{}}" + '\n';
-
-            return codeGeneratorOutput;
+            return IndentString + "[Preserve]\n" +
+                   IndentString + $"public class {escapedTypeName}{TypeSuffix}DataType : {baseClassTypeName} {{}}" + '\n';
         }
     }
 }
