@@ -16,10 +16,10 @@ namespace Sellerix.ByteParser.IL2CppStubGenerator
     public static class DatatypesGenerator
     {
         public static void Generate(
-            IEnumerable<Type>              typesNeedDataTypes,
-            ICodeGeneratorsFactory    generatorsFactory,
+            IEnumerable<Type> typesNeedDataTypes,
+            ICodeGeneratorsFactory generatorsFactory,
             string baseNamespace,
-            string                    filePath)
+            string filePath)
         {
             var fileContent = new StringBuilder();
             fileContent.Append("using UnityEngine.Scripting;\n");
@@ -30,7 +30,7 @@ namespace Sellerix.ByteParser.IL2CppStubGenerator
                                          typesNeedDataTypes.Where(type => type.IsEnum),
                                          fileContent,
                                          generatorsFactory);
-            GenerateDatatypesInNamespace(baseNamespace+ ".ByteParser.NullableDataTypes",
+            GenerateDatatypesInNamespace(baseNamespace + ".ByteParser.NullableDataTypes",
                                          typesNeedDataTypes.Where(type => Nullable.GetUnderlyingType(type) != null),
                                          fileContent,
                                          generatorsFactory);
@@ -49,8 +49,8 @@ namespace Sellerix.ByteParser.IL2CppStubGenerator
                                                                           typeof(IRange).IsAssignableFrom(type) ||
                                                                           (type.IsGenericType && (type.GetGenericTypeDefinition() == typeof(Dictionary<,>) ||
                                                                                                   type.GetGenericTypeDefinition() == typeof(List<>)))),
-                                                                   fileContent,
-                                                                   generatorsFactory);
+                                         fileContent,
+                                         generatorsFactory);
             // The whole file is overwritten each run; if nothing matched, only the using line is
             // written.
             File.WriteAllText(filePath, fileContent.ToString());
@@ -61,7 +61,7 @@ namespace Sellerix.ByteParser.IL2CppStubGenerator
         /// avoids empty namespaces in the output.
         /// </summary>
         private static void GenerateDatatypesInNamespace(
-            string@namespace,
+            string @namespace,
             IEnumerable<Type> types,
             StringBuilder fileContent,
             ICodeGeneratorsFactory generatorsFactory)

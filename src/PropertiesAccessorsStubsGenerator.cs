@@ -17,7 +17,7 @@ namespace Sellerix.ByteParser.IL2CppStubGenerator
         /// Braces are doubled because this template goes through AppendFormat; a single brace would
         /// throw a FormatException.
         /// </summary>
-        private const string FileStartTemplate = 
+        private const string FileStartTemplate =
 @"using System.Runtime.CompilerServices;
 using UnityEngine.Scripting;
 
@@ -46,10 +46,10 @@ namespace {0}.PropertyAccessorsStubs
         /// Value-type owners get their lines, from the struct template, only when
         /// generateForValueTypes is true.
         /// </summary>
-        public static void Generate(IEnumerable<Type>                 serializableTypes,
-                                    Func<PropertyInfo, bool>   shouldGenerateAccessor,
-                                    string                 @namespace,
-                                    string                     filePath,
+        public static void Generate(IEnumerable<Type> serializableTypes,
+                                    Func<PropertyInfo, bool> shouldGenerateAccessor,
+                                    string @namespace,
+                                    string filePath,
                                     bool generateForValueTypes = false)
         {
             var fileContent = new StringBuilder();

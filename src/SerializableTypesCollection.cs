@@ -33,7 +33,7 @@ namespace Sellerix.ByteParser.IL2CppStubGenerator
         private readonly HashSet<Type> _baseSerializationTypesImplementation = new HashSet<Type>();
         private readonly HashSet<Type> _typesNeedDatatype = new HashSet<Type>();
         private readonly HashSet<Type> _datatypes = new HashSet<Type>();
-        private readonly HashSet<Type> _typesWithDatatypes  = new HashSet<Type>();
+        private readonly HashSet<Type> _typesWithDatatypes = new HashSet<Type>();
 
         public readonly HashSet<Type> DefaultBaseSerializationTypes = new HashSet<Type>
         {
@@ -110,7 +110,7 @@ namespace Sellerix.ByteParser.IL2CppStubGenerator
         };
 
         public SerializableTypesCollection(
-            string               skipNameSpace,
+            string skipNameSpace,
             IEnumerable<Assembly> assembliesToCheck,
             IEnumerable<Type> baseSerializationDataTypes = null,
             IEnumerable<Type> serializationAttributeTypes = null,

@@ -122,7 +122,7 @@ namespace Sellerix.ByteParser.IL2CppStubGenerator.Helpers
         /// Recurses through jagged arrays, outermost rank first, matching how C# writes the
         /// brackets.
         /// </summary>
-        internal static bool IsArrayType(Type arrayType,  out Type arrayBottomType, out string arrayBrackets)
+        internal static bool IsArrayType(Type arrayType, out Type arrayBottomType, out string arrayBrackets)
         {
             arrayBrackets = string.Empty;
             arrayBottomType = null;
